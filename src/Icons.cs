@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Named set of icon textures assigned in the inspector.
+/// </summary>
+public class Icons : MonoBehaviour
+{
+  public Icons()
+  { }
+	
+	public string IconSetName;
+	public Texture[] IconTextures;
+}
