@@ -121,6 +121,7 @@ public static class Scenes
 			o.AudioSoundfxDis = Obj("AudioSoundfxDis", audio);
 			o.AudioSoundfxLbl = W<UILabel>("AudioSoundfxLbl", audio);
 			o.ScoreClearObj = Obj("ScoreClearObj", scores);
+			o.ShowClearScoresBtn = true;
 			o.ThemeSelectedIcons = ThemeNames.Select(n => Obj(n, menu)).ToArray();
 		});
 		Add<UI_Options_Scores>(scores, s => s.OptionsParentObj = options);
@@ -137,7 +138,7 @@ public static class Scenes
 		for (int i = 0; i < ThemeNames.Length; i++)
 		{
 			string name = ThemeNames[i], pack = ThemePacks[i];
-			Add<UI_Options_SetThemeBtn>(Obj("Btn_" + name, row), b => { b.PrefabName = name; b.ThemePackName = pack; });
+			Add<UI_Options_SetThemeBtn>(Obj("Btn_" + name, row), b => { b.PrefabName = name; b.ThemePackName = pack; b.LockIconObj = Obj("LockIconObj", b.gameObject); b.LockIconObj.SetActive(false); });
 		}
 		return options;
 	}
@@ -183,7 +184,7 @@ public static class Scenes
 			s.BtnThemeSelectObj = Obj("BtnThemeSelectObj", s.ThemeMenuObj);
 			s.BtnThemeSelectLbl = W<UILabel>("BtnThemeSelectLbl", s.BtnThemeSelectObj);
 			s.ThemePackPreview = W<UITexture>("ThemePackPreview", s.ThemeMenuObj);
-			s.ThemePackIcons = new[] { Tex("ThemePack_01_Fruit"), Tex("ThemePack_01_Sports") };
+			s.ThemePackIcons = new[] { Tex("ThemePack_01_Fruit") };
 			s.NextThemeBtnObj = Obj("NextThemeBtnObj", s.ThemeMenuObj);
 			s.PrevThemeBtnObj = Obj("PrevThemeBtnObj", s.ThemeMenuObj);
 			s.ConfirmMenuObj = Obj("ConfirmMenuObj", store);
@@ -253,6 +254,7 @@ public static class Scenes
 			e.FinalBG_Good = Obj("FinalBG_Good", final);
 			e.FinalBGFX = new[] { W<ParticleSystem>("FinalBGFX", e.FinalBG_Good) };
 			e.FinalBG_Bad = Obj("FinalBG_Bad", final);
+			e.NextLvlButton = Obj("NextLvlButton", final);
 		});
 		Add<HUD_Messaging>(messaging, m =>
 		{

@@ -339,7 +339,7 @@ public class HUD_EndScore : MonoBehaviour
 			Thou = Mathf.FloorToInt(numSent / 1000);
 		}
 		
-		if (Thou != 0)
+		if (Thou != 0 || Mil != 0)
 		{
 			// Inner groups after the millions are zero-padded to three digits, e.g. 5 thousand
 			// after a million becomes "005".

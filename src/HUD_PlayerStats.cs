@@ -188,7 +188,7 @@ public class HUD_PlayerStats : MonoBehaviour
 			Thou = Mathf.FloorToInt(numSent / 1000);
 		}
 		
-		if (Thou != 0)
+		if (Thou != 0 || Mil != 0)
 		{
 			if (Mil != 0 && Thou < 100) { numReturned += "0"; }
 			if (Mil != 0 && Thou < 10) { numReturned += "0"; }

@@ -87,7 +87,7 @@ public class UI_Options_Scores : MonoBehaviour {
 			thousandNum = Mathf.FloorToInt(numSent/1000);
 		}
 		
-		if(thousandNum != 0) {
+		if(thousandNum != 0 || millionNum != 0) {
 			// Pads the thousands group to three digits only when a millions group precedes it, so
 			// 1005042 gives "005".
 			if(millionNum != 0 && thousandNum < 100) {

@@ -185,10 +185,7 @@ public class ShellTests
 		Assert.True(Play.Logged("Store: restore purchases"));
 		Play.Tap("Store BtnGoToThemes");
 		Assert.Contains("ThemePackPreview texture ThemePack_01_Fruit", Play.Screen);
-		Assert.False(Play.Shown("PrevThemeBtnObj"));
-		Play.Tap("Store BtnNextTheme");
-		Assert.True(Play.Shown("PrevThemeBtnObj"));
-		Play.Tap("Store BtnPreviousTheme");
+		Assert.False(Play.Shown("NextThemeBtnObj"));
 		Assert.False(Play.Shown("PrevThemeBtnObj"));
 		Play.Tap("Store BtnBuyTheme");
 		Assert.Equal("Theme Pack 1", Play.Label("ConfirmItemName"));
@@ -289,6 +286,7 @@ public class ShellTests
 			Assert.Equal("1,234", format(1234));
 			Assert.Equal("20,005", format(20005));
 			Assert.Equal("1,005,042", format(1005042));
+			Assert.Equal("2,000,123", format(2000123));
 			Assert.Equal("1,234,567", format(1234567));
 		}
 		Assert.Equal("0:09", stats.convertTime(9));
