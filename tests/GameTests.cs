@@ -80,6 +80,7 @@ public class GameTests
 		Play.Pair(false);
 		Assert.Equal(GameManager.GameState.Lose, Play.GM.PlayerState);
 		Assert.True(Play.Shown("LevelScoreBG_Lose"));
+		Assert.False(Play.Shown("NextLvlButton"));
 		Play.Tap("EndScore btnNextScreen");
 		Engine.Run(2f);
 		Assert.Equal("GAME OVER", Play.Label("FinalMsgText"));

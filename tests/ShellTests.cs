@@ -89,6 +89,7 @@ public class ShellTests
 		Assert.True(Play.Logged("Leaderboard ZEN: no score"));
 		Play.Tap("Options btnShowAchievements");
 		Assert.True(Play.Logged("Achievements: "));
+		Assert.True(Play.Shown("ScoreClearObj"));
 		Play.Tap("Options btnClearScores");
 		Assert.Equal("0", Play.Label("SurHighScoreLbl"));
 		Assert.Equal("-", Play.Label("ZenLevelLbl"));
@@ -108,6 +109,7 @@ public class ShellTests
 		Assert.Contains("PreviewTile_2/TileRoot/TileFace texture Standard_2", Play.Screen);
 		Assert.Contains("Btn_Standard/HoverState", Play.Screen);
 		Assert.Contains("Btn_Fruit/LockIconObj", Play.Screen);
+		Assert.DoesNotContain("Btn_Random/LockIconObj", Play.Screen);
 		Assert.Equal("Btn_Fruit is locked\n", Player.Do("Btn_Fruit btnSelectTheme"));
 		Play.Tap("Btn_Random btnSelectTheme");
 		Assert.DoesNotContain("Btn_Standard/HoverState", Play.Screen);
