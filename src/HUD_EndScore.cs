@@ -501,7 +501,7 @@ public class HUD_EndScore : MonoBehaviour
 		// Waits for the exit animations before changing the level so the panel does not vanish
 		// mid-animation.
 		while ((FinalScoreObj.animation.IsPlaying("EndScore_Final_Out") == true) || 
-			(FinalScoreObj.animation.IsPlaying("EndScore_Background_Out") == true))
+			(BackgroundObj.animation.IsPlaying("EndScore_Background_Out") == true))
 		{
 			yield return new WaitForSeconds(0.01f);
 		}

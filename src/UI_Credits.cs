@@ -10,7 +10,7 @@ public class UI_Credits : MonoBehaviour {
     public static UI_Credits Inst{
         get{
             if (_inst == null) {
-				_inst = new UI_Credits();
+				_inst = FindObjectOfType(typeof(UI_Credits)) as UI_Credits;
 			}
 			return _inst;
         }
@@ -28,6 +28,7 @@ public class UI_Credits : MonoBehaviour {
 		// A second instance removes its own object so only the first one stays registered.
 		if(_inst) {
             DestroyImmediate(gameObject);
+            return;
         } else {
             _inst = this;
         }

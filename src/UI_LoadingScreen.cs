@@ -92,7 +92,7 @@ public class UI_LoadingScreen : MonoBehaviour {
 		MessageLbl.text = MessageStrings[newNum];
 		MessageObj.animation.Play("Loading_Message_In");
 	
-		while(BackgroundObj.animation.IsPlaying("Loading_Logo_In")) {
+		while(LogoObj.animation.IsPlaying("Loading_Logo_In")) {
 			yield return new WaitForSeconds(0.1f);	
 		}
 		

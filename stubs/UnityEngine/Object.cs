@@ -26,6 +26,12 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o) { GameObject go = o as GameObject; (go ? go : ((Component)o).gameObject).keep = true; }
 		public static Object Instantiate(Object original) { return Engine.Copy((GameObject)original); }
+		// The first active component of that type, oldest object first.
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (GameObject go in Engine.objects) if (go.live) foreach (Component c in go.components) if (type.IsInstanceOfType(c)) return c;
+			return null;
+		}
 	}
 
 	public sealed class GameObject : Object
