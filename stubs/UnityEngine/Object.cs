@@ -29,7 +29,7 @@ namespace UnityEngine
 		// The first active component of that type, oldest object first.
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Engine.objects) if (go.live) foreach (Component c in go.components) if (type.IsInstanceOfType(c)) return c;
+			foreach (GameObject go in Engine.Objects) foreach (Component c in go.components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
 	}
