@@ -8,10 +8,7 @@ using System;
 /// </summary>
 public class HUD_EndScore : MonoBehaviour
 {
-  
-	
 	[HideInInspector]
-				
 	public HUDManager HudScript;
 	
 	//Sent Properties

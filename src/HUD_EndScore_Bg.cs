@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class HUD_EndScore_Bg : MonoBehaviour
 {
-  public HUD_EndScore_Bg()
-  { }
-	
 	public void playIdle()
 	{
 		gameObject.animation.Play("EndScore_Background_Idle");

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class HUD_Messaging : MonoBehaviour
 {
-  public HUD_Messaging()
-  { }
-	
 	[HideInInspector]
 	public HUDManager HudScript;
 	

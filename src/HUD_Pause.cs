@@ -6,9 +6,6 @@ using System.Collections;
 /// </summary>
 public class HUD_Pause : MonoBehaviour
 {
-  public HUD_Pause()
-  { }
-	
 	[HideInInspector]
 	public HUDManager HudScript;
 	

@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class HUD_PlayerStats : MonoBehaviour
 {
-  public HUD_PlayerStats()
-  { }
-	
 	[HideInInspector]
 	public HUDManager HudScript;
 	

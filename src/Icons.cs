@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Icons : MonoBehaviour
 {
-  public Icons()
-  { }
-	
 	public string IconSetName;
 	public Texture[] IconTextures;
 }

@@ -3,9 +3,6 @@ using System.Collections;
 
 public class InitManager : MonoBehaviour
 {
-  public InitManager()
-  { }
-	
 	private static InitManager _instance = null;
 	public static InitManager Inst{get { return _instance; }}
 	

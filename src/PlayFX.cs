@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class PlayFX : MonoBehaviour
 {
-  public PlayFX()
-  { }
-	
 	/// <summary>
 	/// Only finds and logs the named child; no effect is played here.
 	/// </summary>

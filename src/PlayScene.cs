@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class PlayScene : MonoBehaviour
 {
-  public PlayScene()
-  { }
 	public enum SceneToPlay{Shell, Game}
 	public bool DeleteOnLoad = false;
 	public SceneToPlay SceneSelect;
