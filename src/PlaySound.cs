@@ -21,13 +21,13 @@ public class PlaySound : MonoBehaviour {
 	
 	[HideInInspector] public SoundManager SoundScript; //SOUND MANAGER SCRIPT
 	 
-	private string SoundMangerName = "_SoundManager";
+	private string SoundManagerName = "_SoundManager";
 	private float sentSoundVolume = 1.0f;
  
 	public void Awake()
 	{
 		//RETRIEVE REFERENCE TO SOUND MANAGER
-		SoundManagerObj = GameObject.Find(SoundMangerName);
+		SoundManagerObj = GameObject.Find(SoundManagerName);
 	        // Requires an object named exactly "_SoundManager" in the scene with a SoundManager on
 	        // it, or playSound will fail on first use.
 	        SoundScript = SoundManagerObj.GetComponent<SoundManager>();

@@ -31,11 +31,11 @@ public class Shell_MainMenu : MonoBehaviour
         ShellStore = StorePanel.GetComponent<Shell_Store>();
 
         //ENSURE THAT CLEAR DIALOGS ARE OFF
-        foreach (GameObject button in ClearDialogs)
+        foreach (GameObject dialog in ClearDialogs)
         {
-            if (button.activeSelf)
+            if (dialog.activeSelf)
             {
-                button.SetActive(false);
+                dialog.SetActive(false);
             }
         }
 

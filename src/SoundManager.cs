@@ -110,14 +110,14 @@ public class SoundManager : MonoBehaviour
 	
 	public bool convertIntToBool(int intSent)
 	{
-		bool boolStr = false;
+		bool retBool = false;
 		
 		// Only 1 reads as true; any other stored value means not muted.
 		if(intSent == 1)
 		{
-			boolStr = true;
+			retBool = true;
 		}
 		
-		return boolStr;
+		return retBool;
 	}
 }

@@ -14,9 +14,9 @@ public class UI_Options_SetThemeBtn : MonoBehaviour {
 	public GameObject LockIconObj;
 
 	void Start () {
-		string pt = PlayerPrefs.GetString("PlayerTheme", DEFAULT_THEME);
+		string playerTheme = PlayerPrefs.GetString("PlayerTheme", DEFAULT_THEME);
 		
-		if (this.gameObject.name == "Btn_" + pt) {
+		if (this.gameObject.name == "Btn_" + playerTheme) {
 			HoverState.SetActive (true);
 		} else {
 			HoverState.SetActive (false);
@@ -43,11 +43,11 @@ public class UI_Options_SetThemeBtn : MonoBehaviour {
 	public void btnSelectTheme() {
 		Debug.Log ("Set Icon to be " + PrefabName);
 		
-		string pt = PlayerPrefs.GetString("PlayerTheme", DEFAULT_THEME);
+		string playerTheme = PlayerPrefs.GetString("PlayerTheme", DEFAULT_THEME);
 		// Clears the highlight on the sibling of the current theme before switching. That sibling
 		// must exist under the same parent.
-		GameObject tHS = this.gameObject.transform.parent.FindChild ("Btn_" + pt).gameObject.GetComponent <UI_Options_SetThemeBtn> ().HoverState;
-		tHS.SetActive (false);
+		GameObject currentHoverState = this.gameObject.transform.parent.FindChild ("Btn_" + playerTheme).gameObject.GetComponent <UI_Options_SetThemeBtn> ().HoverState;
+		currentHoverState.SetActive (false);
 		
 		PlayerPrefs.SetString ("PlayerTheme", PrefabName);
 		

@@ -84,19 +84,19 @@ public class UI_Options_Theme : MonoBehaviour {
         // themeIdCheck.
         MenuButtons[1].ButtonIcon.GetComponent<UITexture>().mainTexture = IconData[themeIdCheck(currentThemeId)].TileSetIcon;
         MenuButtons[1].ButtonText.GetComponent<UILabel>().text = IconData[themeIdCheck(currentThemeId)].TileSetName;
-        bool tOnLock = false;
+        bool isLocked = false;
         // DebugModeOn unlocks every pack. Only "ThemePack_01" can be unlocked by purchase, so any
         // other pack stays locked.
         if(IconData[themeIdCheck(currentThemeId)].TileSetPack != "Included" && !DebugModeOn) {
-            tOnLock = true;
-            tOnLock = true;
+            isLocked = true;
+            isLocked = true;
             if(IconData[themeIdCheck(currentThemeId)].TileSetPack == "ThemePack_01") {
                 if(GameService.Inst.GameServiceManager.Store.HasPurchased("ThemePack_01") == true) {
-                    tOnLock = false;
+                    isLocked = false;
                 }
             }
         }
-        LockIcon.SetActive(tOnLock);
+        LockIcon.SetActive(isLocked);
 
         MenuButtons[0].ButtonIcon.GetComponent<UITexture>().mainTexture = IconData[themeIdCheck(currentThemeId-1)].TileSetIcon;
         MenuButtons[0].ButtonText.GetComponent<UILabel>().text = IconData[themeIdCheck(currentThemeId-1)].TileSetName;
