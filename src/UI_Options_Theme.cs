@@ -24,7 +24,7 @@ public class UI_Options_Theme : MonoBehaviour {
 	
     public void InitThemes() {
         // An unknown saved name falls back to index 0 through GetThemeId.
-        currentThemeId = GetThemeId(PlayerPrefs.GetString("PlayerTheme", "Standard"));
+        currentThemeId = GetThemeId(PlayerPrefs.GetString("PlayerTheme", UI_Options.DEFAULT_THEME));
         SetButtons(currentThemeId);
         SelectedThemeIcon.GetComponent<UITexture>().mainTexture = IconData[themeIdCheck(currentThemeId)].TileSetIcon;
     }
@@ -89,7 +89,6 @@ public class UI_Options_Theme : MonoBehaviour {
         // other pack stays locked.
         if(IconData[themeIdCheck(currentThemeId)].TileSetPack != "Included" && !DebugModeOn) {
             isLocked = true;
-            isLocked = true;
             if(IconData[themeIdCheck(currentThemeId)].TileSetPack == "ThemePack_01") {
                 if(GameService.Inst.GameServiceManager.Store.HasPurchased("ThemePack_01") == true) {
                     isLocked = false;
@@ -129,13 +128,11 @@ public class UI_Options_Theme : MonoBehaviour {
         return id;
     }
     private int GetThemeId(string themeName) {
-        int tId = 0;
         for(int i = 0; i < IconData.Length; i++) {
             if(IconData[i].TileSetName == themeName) {
-                tId = i;
-                return tId;
+                return i;
             }
         }
-        return tId;
+        return 0;
     }
 }
